@@ -112,7 +112,7 @@ public class Menu : MonoBehaviour
         // performs the actual unlock on load.
         if (PlayerPrefs.GetInt("wantANewPerso") == 1)//New character
         {
-            if (PlayerPrefs.GetInt("indicePersonnageMax") < 20)
+            if (PlayerPrefs.GetInt("indicePersonnageMax") < 19)
             {
                 // The very first character (index -1, after the tutorial) is free; later ones cost
                 // 100 Diams. The affordability check was made in unlockNewPerso.
@@ -160,6 +160,7 @@ public class Menu : MonoBehaviour
         GameObject.Find("Panel New Character").SetActive(false);
         displayBestScore(GameObject.Find("Character Manager").GetComponent<CharacterManager>());
         StartCoroutine(initialiseGraphic());
+        initialisePanelCharacterSelect();
 
         StartCoroutine(animApparaitionCharacter(false));
 
@@ -269,7 +270,7 @@ public class Menu : MonoBehaviour
             if (!animPanelFullNewCharacter.IsInTransition(0))
                 closedStateReached = animTransition.GetCurrentAnimatorStateInfo(0).IsName("Panel Transition In");
 
-            wantToClose = !animTransition.GetBool(idDisplay);
+            wantToClose = animTransition.GetBool(idDisplay);
 
             yield return new WaitForEndOfFrame();
         }
@@ -767,7 +768,7 @@ public class Menu : MonoBehaviour
             diplayScoreAndDiams();
             setPanelDot();
             turnColorButton(2);
-            GameObject.Find("Text Name Charater").GetComponent<Text>().text = GameObject.Find("Character Manager").GetComponent<CharacterManager>().names[indicePersonnage];
+            GameObject.Find("Text Name Character").GetComponent<Text>().text = GameObject.Find("Character Manager").GetComponent<CharacterManager>().names[indicePersonnage];
         }
     }
 
@@ -983,7 +984,7 @@ public class Menu : MonoBehaviour
             if (!animPanelFullNewCharacter.IsInTransition(0))
                 closedStateReached = animTransition.GetCurrentAnimatorStateInfo(0).IsName("Panel Transition In");
 
-            wantToClose = !animTransition.GetBool(idDisplay);
+            wantToClose = animTransition.GetBool(idDisplay);
 
             yield return new WaitForEndOfFrame();
         }

@@ -1,0 +1,168 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part: builds the objects that a scene would hold, with blank placeholder art, and
+/// activates the scripts' objects once their fields are set, as a scene load does.
+/// </summary>
+static class Scenes
+{
+    public static GameObject Ui(string name, Transform parent = null, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components.Append(typeof(RectTransform)).ToArray());
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static T Ui<T>(string name, Transform parent = null) where T : Component
+    {
+        return Ui(name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>An object holding the script, left inactive until its fields are set.</summary>
+    public static T Script<T>(string name) where T : MonoBehaviour
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Sets each public field left empty, or each empty slot of a public array, to a blank object named after it.</summary>
+    public static void Fill(MonoBehaviour script)
+    {
+        foreach (FieldInfo field in script.GetType().GetFields())
+        {
+            if (field.GetValue(script) is Array array)
+            {
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array.SetValue(array.GetValue(i) ?? Blank(field.FieldType.GetElementType(), field.Name + i), i);
+                }
+            }
+            else if (field.GetValue(script) == null)
+            {
+                field.SetValue(script, Blank(field.FieldType, field.Name));
+            }
+        }
+    }
+
+    static object Blank(Type type, string name)
+    {
+        if (type == typeof(GameObject))
+        {
+            return Ui(name);
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            return Ui(name, null, typeof(Transform).IsAssignableFrom(type) ? new Type[0] : new[] { type }).GetComponentsInChildren<Component>().Last();
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+        {
+            UnityEngine.Object blank = (UnityEngine.Object)Activator.CreateInstance(type);
+            blank.name = name;
+            return blank;
+        }
+        return null;
+    }
+
+    /// <summary>Link and The Analytics, built by the splash scene and kept from scene to scene.</summary>
+    public static Link Link()
+    {
+        if (GameObject.Find("Link") == null)
+        {
+            new GameObject("Link").AddComponent<Link>();
+            new GameObject("The Analytics").AddComponent<TheAnalytics>();
+        }
+        return GameObject.Find("Link").GetComponent<Link>();
+    }
+
+    /// <summary>Stands for an animation reaching a state, then runs a few frames.</summary>
+    public static void Reach(string objectName, string state)
+    {
+        GameObject.Find(objectName).GetComponent<Animator>().Play(state);
+        Engine.Run(0.1f);
+    }
+
+    public static string TextOf(string objectName)
+    {
+        return GameObject.Find(objectName).GetComponent<Text>().text;
+    }
+
+    public static Menu Menu()
+    {
+        Link();
+        new GameObject("Character Manager").AddComponent<CharacterManager>();
+        GameObject panelFull = Ui("Panel Full New Character", null, typeof(Animator));
+        Ui<Text>("Text Counter", panelFull.transform);
+        Ui("Image New Character", panelFull.transform);
+        GameObject panelNew = Ui("Panel New Character", null, typeof(Animator));
+        Ui("Panel Character New", panelNew.transform);
+        Ui<Text>("Text Name New Character", panelNew.transform);
+        Ui("Panel Transition", null, typeof(Animator));
+        Ui("Image Laurier");
+        Ui("Panel Notif New Upgrade");
+        Ui("Particle Firework", null, typeof(ParticleSystem));
+        Ui("Particle Welcome", null, typeof(ParticleSystem));
+        Ui("Panel Settings", null, typeof(Animator));
+        Ui("Image Sound On", Ui("Button Sound").transform);
+        foreach (string name in new[] { "Text Name Character", "Text Average Score", "Text Arene", "Text Diams", "Text Nombre Perso Disponible" })
+        {
+            Ui<Text>(name);
+        }
+        foreach (string name in new[] { "Image Arene", "Button New Key", "Button Reinitialiser", "Panel Character", "Panel Current Character" })
+        {
+            Ui<Image>(name);
+        }
+        foreach (string name in new[] { "Button Menu Home", "Button Menu Scores", "Button Menu Bonus" })
+        {
+            Ui<Image>("Icon", Ui(name, null, typeof(Image)).transform);
+        }
+        for (int i = 0; i < 20; i++)
+        {
+            Ui<Image>("Image", Ui("Button (" + i + ")", null, typeof(Button)).transform);
+        }
+        Text[] txtScore = new Text[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Transform panelScore = Ui("Panel Score Character (" + i + ")").transform;
+            Ui<Image>("Image Head", panelScore);
+            txtScore[i] = Ui<Text>("Text Score", panelScore);
+        }
+        Transform dots = Ui("Panel Dot").transform;
+        Transform dotsArena = Ui("Panel Dot Arena").transform;
+        for (int i = 0; i < 5; i++)
+        {
+            Ui<Image>("Dot", dots);
+            if (i < 4)
+            {
+                Ui<Image>("Dot", dotsArena);
+            }
+        }
+        GameObject mainCharacter = new GameObject("Main Character", typeof(Renderer));
+        new GameObject("Tete").transform.SetParent(mainCharacter.transform);
+        Fill(new GameObject("Accessoire").AddComponent<accessoire>());
+
+        Menu menu = Script<Menu>("Menu");
+        menu.panelMore = new[] { panelNew.GetComponent<Animator>(), panelFull.GetComponent<Animator>() };
+        menu.goMainCharacter = mainCharacter.transform;
+        menu.txtScore = txtScore;
+        menu.panelHome = Ui("Panel Home", null, typeof(Animator));
+        menu.panelStats = Ui("Panel Stats", null, typeof(Animator));
+        menu.panelUpgrade = Ui("Panel Upgrade", null, typeof(Animator));
+        menu.panelSendFeedback = Ui("Panel Send Feedback");
+        Ui("Panel Sending", menu.panelSendFeedback.transform);
+        Ui("Panel Send Failed", menu.panelSendFeedback.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            menu.buttonUpgrade[i] = Ui("Button Upgrade", null, typeof(Button));
+        }
+        Fill(menu);
+        SkinScene skinScene = Script<SkinScene>("SkinScene");
+        menu.gameObject.SetActive(true);
+        skinScene.gameObject.SetActive(true);
+        return menu;
+    }
+}
