@@ -62,11 +62,6 @@ public class MenuTests
         Assert.NotNull(GameObject.Find("Button New Key"));
     }
 
-    static Texture Dress(GameObject character) => character.GetComponent<Renderer>().material.mainTexture;
-
-    static string Accessory() => GameObject.Find("Tete").transform.GetChild(0).name;
-
-    static bool Logged(string text) => Debug.messages.Any(m => m.Contains(text));
 
     [Fact]
     public void NewCharacterIsChargedCountedDownAndNamed()
@@ -91,7 +86,7 @@ public class MenuTests
         Assert.Equal("2", TextOf("Text Counter"));
         Engine.Run(2f);
         Assert.Equal("Paprika", TextOf("Text Name New Character"));
-        Assert.Equal("Texture Paprika", Dress(GameObject.Find("Main Character")).name);
+        Assert.Equal("Texture Paprika", Dress().name);
 
         menu = GameObject.Find("Menu").GetComponent<Menu>();
         menu.returnToGraphic();
@@ -145,8 +140,8 @@ public class MenuTests
         Assert.Equal(11, PlayerPrefs.GetInt("indicePersonnage"));
         Assert.Equal("Teacher", TextOf("Text Name Character"));
         Assert.Same(menu.imgMainCharacter[11], Link().spriteIconCharacter);
-        Assert.Equal("Texture Teacher", Dress(GameObject.Find("Main Character")).name);
-        Assert.Equal("Vieux(Clone)", Accessory());
+        Assert.Equal("Texture Teacher", Dress().name);
+        Assert.Equal("Vieux(Clone)", Accessory().name);
 
         EventSystem.current.currentSelectedGameObject = GameObject.Find("Button (3)");
         menu.buttonCharactersSelect();

@@ -91,6 +91,29 @@ static class Scenes
         return GameObject.Find(objectName).GetComponent<Text>().text;
     }
 
+    public static bool Logged(string text)
+    {
+        return Debug.messages.Any(m => m.Contains(text));
+    }
+
+    public static Texture Dress()
+    {
+        return GameObject.Find("Main Character").GetComponent<Renderer>().material.mainTexture;
+    }
+
+    public static Transform Accessory()
+    {
+        return GameObject.Find("Tete").transform.GetChild(0);
+    }
+
+    /// <summary>The character model with its head, where SkinScene puts the texture and accessory.</summary>
+    public static Transform Character()
+    {
+        GameObject mainCharacter = new GameObject("Main Character", typeof(Renderer));
+        new GameObject("Tete").transform.SetParent(mainCharacter.transform);
+        return mainCharacter.transform;
+    }
+
     public static Menu Menu()
     {
         Link();
@@ -141,13 +164,12 @@ static class Scenes
                 Ui<Image>("Dot", dotsArena);
             }
         }
-        GameObject mainCharacter = new GameObject("Main Character", typeof(Renderer));
-        new GameObject("Tete").transform.SetParent(mainCharacter.transform);
+        Transform mainCharacter = Character();
         Fill(new GameObject("Accessoire").AddComponent<accessoire>());
 
         Menu menu = Script<Menu>("Menu");
         menu.panelMore = new[] { panelNew.GetComponent<Animator>(), panelFull.GetComponent<Animator>() };
-        menu.goMainCharacter = mainCharacter.transform;
+        menu.goMainCharacter = mainCharacter;
         menu.txtScore = txtScore;
         menu.panelHome = Ui("Panel Home", null, typeof(Animator));
         menu.panelStats = Ui("Panel Stats", null, typeof(Animator));
