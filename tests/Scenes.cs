@@ -187,4 +187,97 @@ static class Scenes
         skinScene.gameObject.SetActive(true);
         return menu;
     }
+
+    public static GameObject Prefab(string name, params Type[] components)
+    {
+        return Ui(name, null, components).MakePrefab();
+    }
+
+    static GameObject Walls(string name)
+    {
+        GameObject walls = Prefab(name);
+        Ui("Wall Left", walls.transform);
+        Ui("Wall Right", walls.transform);
+        return walls;
+    }
+
+    /// <summary>Sends what the player touches, as the physics engine would.</summary>
+    public static void Touch(Component other)
+    {
+        GameObject.Find("Player").SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
+    }
+
+    public static DecorManager Game(int arene = 0)
+    {
+        PlayerPrefs.SetInt("Arene", arene);
+        Link link = Link();
+        link.textureGround = new Texture { name = "Ground" };
+        link.goUpBuilding = Walls("Wall Up");
+        link.goDownBuilding = Walls("Wall Down");
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        new GameObject("masterBrick");
+        new GameObject("Arene", typeof(Renderer));
+        Ui("Old Wall", Ui("Position Haut").transform);
+        Ui("Old Wall", Ui("Position Bas").transform);
+        Ui("Panel Logo", null, typeof(Animator));
+        Ui("Text Logo", null, typeof(Animator));
+        Ui("Panel Up", null, typeof(Animator));
+        Transform superScore = Ui("Panel Super Score", null, typeof(Animator)).transform;
+        foreach (string name in new[] { "Text The Score", "Text Super Score", "Text Top Score" })
+        {
+            Ui<Text>(name, superScore);
+        }
+        Ui("Text No Notif", Ui("Panel Contain Notif").transform);
+        Ui<Text>("Text Top", Ui("Panel High Score In Game").transform);
+        Transform panelBonus = Ui("Panel Bonus").transform;
+        Ui<Text>("Text Bonus", panelBonus);
+        Ui<Image>("Sliding Bonus", panelBonus);
+        Ui<Image>("Icon Bonus", panelBonus);
+        foreach (string name in new[] { "Button Pause", "Image Icon Current Character", "Panel Tuto Turn", "Text Dangerous Fly", "Canvas", "Contains Panel Messages" })
+        {
+            Ui<Image>(name);
+        }
+        Ui<Text>("Text Nombre Notif");
+        Ui<Text>("Text Information");
+
+        myUI ui = Script<myUI>("myUI");
+        ui.panelMenuSimple = Ui("Panel Menu Simple");
+        Ui("Button Menu", ui.panelMenuSimple.transform);
+        Ui("Button Restart", ui.panelMenuSimple.transform);
+        ui.spriteIconBonus = new Sprite[4];
+        ui.panelDiams = Prefab("Notification Diams", typeof(Button));
+        ui.panelNewPresent = Prefab("Notification New Present", typeof(Button));
+        ui.panelWatchAds = Prefab("Notification Watch Ads", typeof(Button), typeof(Advetising));
+        ui.panelWaitForPresent = Prefab("Notification Wait For Present");
+        Ui<Text>("Text", ui.panelWaitForPresent.transform);
+        ui.panelSimple = Prefab("Notification Simple");
+        Ui<Text>("Text", ui.panelSimple.transform);
+        ui.panelAdsFail = Prefab("Panel Error Ads");
+        Transform box = Ui("Box", ui.panelAdsFail.transform).transform;
+        Ui<Text>("Text", box);
+        Ui("Button Close", box, typeof(Button));
+        ui.panelGetPresent = Prefab("Panel Full New Pack Diams", typeof(Animator));
+        Ui<Text>("Text Nombre Diams Earned", ui.panelGetPresent.transform);
+        Transform button = Ui("Button Pack Diams", Ui("Panel Button", ui.panelGetPresent.transform).transform, typeof(Button)).transform;
+        Ui<Text>("Text Button Pack Diams", button);
+        ui.particleDiams = Prefab("Particle Diams");
+        Fill(ui);
+
+        DecorManager decor = Script<DecorManager>("DecorManager");
+        decor.gameObject.AddComponent<DiamsManager>();
+        decor.goBrique = Prefab("Brick", typeof(BoxCollider2D));
+        decor.goBrique.tag = "brick";
+        new GameObject("Brick Model", typeof(Renderer)).transform.SetParent(decor.goBrique.transform);
+        decor.goal = Ui("Goal", null, typeof(BoxCollider2D)).transform;
+        decor.diams = Ui("Diams", null, typeof(BoxCollider2D)).transform;
+        decor.bonus = Ui("Bonus", null, typeof(BoxCollider2D)).transform;
+        Fill(decor);
+
+        PlayerPhysics player = Script<PlayerPhysics>("Player");
+        player.gameObject.AddComponent<BoxCollider2D>();
+        ui.gameObject.SetActive(true);
+        decor.gameObject.SetActive(true);
+        player.gameObject.SetActive(true);
+        return decor;
+    }
 }
