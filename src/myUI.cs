@@ -393,7 +393,7 @@ public class myUI : MonoBehaviour {
 		}
 		else{ // ERROR 
 			Debug.Log("Wesh alors , y'a un problem !");
-			Destroy(GameObject.Find("Panel Full New Pack Diams(Clone)"));
+			DestroyImmediate(GameObject.Find("Panel Full New Pack Diams(Clone)"));
 			getRewarded(1);
 			GameObject.Find("The Analytics").GetComponent<TheAnalytics>().fatalError("Failed pour l'advertising ! " + SystemInfo.deviceName);
 		}

@@ -191,18 +191,6 @@ public class GameTests
         Assert.Equal(-20f, decor.parcticleExplosionBloc[0].transform.position.x);
     }
 
-    static void Play(int score)
-    {
-        DecorManager decor = Game();
-        Engine.Frame();
-        for (int i = 0; i < score; i++)
-        {
-            Touch(decor.goal);
-        }
-        Engine.Run(1.1f);
-        Touch(Bricks().GetChild(0));
-    }
-
     [Fact]
     public void DeathSavesTheGameAndShowsTheEndMenu()
     {

@@ -280,4 +280,17 @@ static class Scenes
         player.gameObject.SetActive(true);
         return decor;
     }
+
+    /// <summary>A game that scores, then ends on the first brick.</summary>
+    public static void Play(int score)
+    {
+        DecorManager decor = Game();
+        Engine.Frame();
+        for (int i = 0; i < score; i++)
+        {
+            Touch(decor.goal);
+        }
+        Engine.Run(1.1f);
+        Touch(GameObject.Find("masterBrick").transform.GetChild(0));
+    }
 }

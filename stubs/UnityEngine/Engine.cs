@@ -139,7 +139,7 @@ namespace UnityEngine
             }
         }
 
-        static void DestroyNow(GameObject go)
+        internal static void DestroyNow(GameObject go)
         {
             go.transform.parent?.children.Remove(go.transform);
             MarkDestroyed(go);

@@ -28,6 +28,14 @@ namespace UnityEngine
             }
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (obj is GameObject go)
+            {
+                Engine.DestroyNow(go);
+            }
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             ((GameObject)target).keep = true;
