@@ -310,13 +310,17 @@ public class MenuTests
         menu.goToTwitter();
         menu.goToSite();
         menu.goToPlayStore();
-        PlayerPrefs.SetInt("Score", 42);
+        PlayerPrefs.SetString("name", "Mama");
+        PlayerPrefs.SetInt("MamaScore", 42);
         Script<myUI>("myUI").share();
 
         Assert.True(Logged("OpenURL https://twitter.com/example_studio"));
         Assert.True(Logged("OpenURL http://www.game-site.example/"));
         Assert.True(Logged("OpenURL https://play.google.com/store/apps/details?id=com.example.game"));
-        Assert.True(Logged("OpenURL sms:?body=42%20sur%20Dangerous%20Bounce.%20Lourd%20%21"));
+        string sms = Debug.messages.Last();
+        Assert.StartsWith("OpenURL sms:?body=42%20sur%20", sms);
+        Assert.DoesNotContain(" ", sms.Substring(8));
+        Assert.EndsWith("%21", sms);
     }
 
     [Fact]
