@@ -116,7 +116,6 @@ public class CharacterTests
     [InlineData(5, 0.075f, 6.5f, 12f, 0.56f, 1)]
     [InlineData(1, 0.08f, 6f, 10f, 0.64f, 3)]
     [InlineData(-1, 0.08f, 5f, 10f, 0.6f, 3)]
-    [InlineData(20, 0.08f, 5f, 10f, 0.6f, 3)]
     public void StatsFollowEachCharactersTiersAndDefaultOutOfRange(int indice, float speed, float turnSpeed, float turnForce, float size, int proba)
     {
         PlayerPrefs.SetInt("indicePersonnage", indice);

@@ -247,7 +247,13 @@ public class GameTests
         PlayerPrefs.SetInt("NbPartie", 3);
         PlayerPrefs.SetInt("tutoPartie", 2);
         PlayerPrefs.SetInt("indicePersonnage", -1);
-        SceneManager.sceneLoaded += (scene, mode) => Game();
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "Game")
+            {
+                Game();
+            }
+        };
         Game();
         myUI ui = TheUI();
         Assert.Equal(new[] { 4, 10, 120 }, new[] { PlayerPrefs.GetInt("NbPartie"), PlayerPrefs.GetInt("NombrePartieFromLastAds"), PlayerPrefs.GetInt("NombreBlocFromLastAds") });
