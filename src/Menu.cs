@@ -954,9 +954,6 @@ public class Menu : MonoBehaviour
         {
             PlayerPrefs.SetInt("indicePersonnage", indiceSelect);
 
-            SkinScene skinScene = GameObject.Find("SkinScene").GetComponent<SkinScene>();
-            skinScene.setGoodPersonnage();
-
             GameObject.Find("Text Name Character").GetComponent<Text>().text = GameObject.Find("Character Manager").GetComponent<CharacterManager>().names[indiceSelect];
 
             GameObject.Find("Link").GetComponent<Link>().spriteIconCharacter = imgMainCharacter[indiceSelect];

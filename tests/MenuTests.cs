@@ -150,10 +150,14 @@ public class MenuTests
         Assert.Equal("Paprika", TextOf("Text Name Character"));
         Assert.Equal(Color.black, GameObject.Find("Button (12)").transform.GetChild(0).GetComponent<Image>().color);
 
+        Engine.Frame();
         menu.buttonGraphicCharacterSelect(1);
         Assert.Equal(1, PlayerPrefs.GetInt("indicePersonnage"));
         Assert.Equal("Mama", TextOf("Text Name Character"));
         Assert.Equal("Panel Score Character (1)", menu.imgValide.parent.name);
+        Engine.Frame();
+        Assert.Equal(1, GameObject.Find("Tete").transform.childCount);
+        Assert.Equal("Mama Africa(Clone)", Accessory().name);
     }
 
     [Fact]

@@ -165,7 +165,7 @@ static class Scenes
             }
         }
         Transform mainCharacter = Character();
-        Fill(new GameObject("Accessoire").AddComponent<accessoire>());
+        new GameObject("Accessoire").AddComponent<accessoire>().goAccessoire = Enumerable.Range(0, 20).Select(i => Prefab("goAccessoire" + i)).ToArray();
 
         Menu menu = Script<Menu>("Menu");
         menu.panelMore = new[] { panelNew.GetComponent<Animator>(), panelFull.GetComponent<Animator>() };
