@@ -22,6 +22,7 @@ public class PlayerPhysics : MonoBehaviour {
         decorManager = GameObject.Find("DecorManager").GetComponent<DecorManager>();
         diamsManager = GameObject.Find("DecorManager").GetComponent<DiamsManager>();
         theMyUI = GameObject.Find("myUI").GetComponent<myUI>();
+        theMyUI.updateTextScore();
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -254,7 +254,7 @@ public class GameTests
                 Game();
             }
         };
-        Game();
+        DecorManager decor = Game();
         myUI ui = TheUI();
         Assert.Equal(new[] { 4, 10, 120 }, new[] { PlayerPrefs.GetInt("NbPartie"), PlayerPrefs.GetInt("NombrePartieFromLastAds"), PlayerPrefs.GetInt("NombreBlocFromLastAds") });
         ui.displayScore(7);
@@ -280,9 +280,11 @@ public class GameTests
         Assert.Null(GameObject.Find("Panel Super Score"));
         Assert.False(ui.particuleBravo.activeSelf);
 
+        Touch(decor.goal);
         ui.recommencer();
         Engine.Frame();
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.Equal("0", TheUI().txtScore.text);
         Assert.Equal(5, PlayerPrefs.GetInt("NbPartie"));
         TheUI().goToMenu(0);
         Engine.Frame();
