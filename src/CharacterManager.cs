@@ -27,8 +27,7 @@ public class CharacterManager : MonoBehaviour {
     public void setCurrentPersonnage()
     {
         int indice = PlayerPrefs.GetInt("indicePersonnage");
-        // An index of -1 is clamped to the first character here, but getName does not clamp and
-        // would throw for it.
+        // An index of -1 is clamped to the first character, here and in getName.
         if (indice < 0)
         {
             indice = 0;
@@ -40,6 +39,10 @@ public class CharacterManager : MonoBehaviour {
     public string getName()
     {
         int indice = PlayerPrefs.GetInt("indicePersonnage");
+        if (indice < 0)
+        {
+            indice = 0;
+        }
 
         return names[indice];
     }

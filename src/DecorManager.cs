@@ -42,6 +42,7 @@ public class DecorManager : MonoBehaviour {
     private List<Vector2> bloc = new List<Vector2>();
 
     private bool diamsAvailable;
+    IEnumerator coroutineHideDiams;
 
     private bool bonusAvailable;
     private int idSpawnBonus;
@@ -485,13 +486,18 @@ public class DecorManager : MonoBehaviour {
         animDiams.SetTrigger("PopIn");
         diamsAvailable = true;
 
-        StartCoroutine(waitForHideDiams());
+        // A new gem restarts the 5 s timer, so an earlier gem's timer cannot hide this one.
+        if (coroutineHideDiams != null)
+        {
+            StopCoroutine(coroutineHideDiams);
+        }
+
+        coroutineHideDiams = waitForHideDiams();
+        StartCoroutine(coroutineHideDiams);
     }
 
     private IEnumerator waitForHideDiams()
     {
-        // The 5 s timer is never cancelled, so it also hides a gem spawned later if one is picked
-        // up and respawned within that time.
         yield return new WaitForSeconds(5f);
         hideDiams();
     }

@@ -901,7 +901,7 @@ public class Menu : MonoBehaviour
     public void unlockNewPerso()
     {
         //Si le joueur a assez de diamants et que le joueur a pas encore réussit le jeu et s'il le reste
-        if (PlayerPrefs.GetInt("Diams") > 100 && PlayerPrefs.GetInt("PlusDePersoADebloquer") != 1)
+        if (PlayerPrefs.GetInt("Diams") >= 100 && PlayerPrefs.GetInt("PlusDePersoADebloquer") != 1)
         {
             GameObject.Find("SkinScene").GetComponent<SkinScene>().unloadAssets();
             PlayerPrefs.SetInt("wantANewPerso", 1);

@@ -240,6 +240,10 @@ public class SkinScene : MonoBehaviour {
 
         GameObject goInstantiate = null;
 
+        // A negative index falls back to entry 4 for the bundle lookup and the switch below.
+        if (indiceCurrentPerso < 0)
+            indiceCurrentPerso = 4;
+
         if (goCharacterManager == null)
         {
             if(link.accessoireCharacter != null)
@@ -277,10 +281,6 @@ public class SkinScene : MonoBehaviour {
 
 
         GameObject accessoireInstantiate = null;
-
-        // A negative index falls back to entry 4 for the switch below.
-        if (indiceCurrentPerso < 0)
-            indiceCurrentPerso = 4;
 
         // The switch keys on the accessory name: "null" removes the current accessory without a
         // replacement, and the default case places the new one and may retexture it.

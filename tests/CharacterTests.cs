@@ -45,6 +45,12 @@ public class CharacterTests
         Assert.Equal(Color.grey, skinScene.getColorMainBackground());
         Assert.Equal("Forest", skinScene.getStringRessourceMainBackground());
         Assert.Equal("Sky", skinScene.getStringRessourceSecondBackground());
+
+        PlayerPrefs.SetInt("indicePersonnage", -1);
+        skinScene.setGoodPersonnage();
+        Engine.Frame();
+        Assert.Equal("Texture Teddy", Dress().name);
+        Assert.Equal("Lunette Boss(Clone)", Accessory().name);
         skinScene.unloadAssets();
 
         Engine.Reset();

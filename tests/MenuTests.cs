@@ -95,7 +95,7 @@ public class MenuTests
         menu.returnToMenu(0);
         Assert.Equal("Panel Character", menu.goMainCharacter.parent.name);
 
-        PlayerPrefs.SetInt("Diams", 100);
+        PlayerPrefs.SetInt("Diams", 99);
         menu.unlockNewPerso();
         Engine.Frame();
         Assert.Equal(3, PlayerPrefs.GetInt("indicePersonnageMax"));
