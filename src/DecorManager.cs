@@ -474,6 +474,8 @@ public class DecorManager : MonoBehaviour {
                 if (isBlockInaccessible(x, y))
                 {
                     notActive = true;
+                    // The check marks the free cell as a brick; no brick goes there, so it is freed.
+                    grille[x, y] = false;
                 }
             }
             else
@@ -554,6 +556,8 @@ public class DecorManager : MonoBehaviour {
                 if (isBlockInaccessible(x, y))
                 {
                     notActive = true;
+                    // The check marks the free cell as a brick; no brick goes there, so it is freed.
+                    grille[x, y] = false;
                 }
             }
             else
