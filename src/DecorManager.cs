@@ -42,7 +42,7 @@ public class DecorManager : MonoBehaviour {
     private List<Vector2> bloc = new List<Vector2>();
 
     private bool diamsAvailable;
-    IEnumerator coroutineHideDiams;
+    private IEnumerator coroutineHideDiams;
 
     private bool bonusAvailable;
     private int idSpawnBonus;
