@@ -116,7 +116,7 @@ public class DecorManager : MonoBehaviour {
 
         if (indiceArene == 1)
         {
-            GameObject goTapis = (GameObject)Instantiate(tapisRouge, new Vector3(0f, - 0.36f, 0.085f), Quaternion.identity);
+            GameObject goTapis = Instantiate(tapisRouge, new Vector3(0f, - 0.36f, 0.085f), Quaternion.identity);
             goTapis.transform.localScale = new Vector3(widthDecor * 0.2f, 1f,1f);
         }
         else
@@ -126,7 +126,7 @@ public class DecorManager : MonoBehaviour {
 
         if (indiceArene == 3)
         {
-            GameObject goGround = (GameObject)Instantiate(groundGrey, new Vector3(0f, -0.36f, 0.085f), Quaternion.identity);
+            GameObject goGround = Instantiate(groundGrey, new Vector3(0f, -0.36f, 0.085f), Quaternion.identity);
             goGround.transform.localScale = new Vector3(widthDecor * 0.2f, 1f, 1f);
         }
         else
@@ -159,7 +159,7 @@ public class DecorManager : MonoBehaviour {
         Destroy(positionBas.transform.GetChild(0).gameObject);
 
         GameObject go;
-        go = (GameObject)Instantiate(theLink.goUpBuilding, positionHaut.transform.position,positionHaut.transform.rotation);
+        go = Instantiate(theLink.goUpBuilding, positionHaut.transform.position,positionHaut.transform.rotation);
         go.transform.SetParent(positionHaut.transform);
         go.transform.localScale = Vector3.one;
 
@@ -169,7 +169,7 @@ public class DecorManager : MonoBehaviour {
             go.transform.GetChild(1).localPosition = new Vector3(widthDecor * 0.6f, go.transform.GetChild(1).localPosition.y, go.transform.GetChild(1).localPosition.z);
         }
 
-        go = (GameObject)Instantiate(theLink.goDownBuilding, positionBas.transform.position, positionBas.transform.rotation);
+        go = Instantiate(theLink.goDownBuilding, positionBas.transform.position, positionBas.transform.rotation);
         go.transform.SetParent(positionBas.transform);
         go.transform.localScale = Vector3.one;
 
@@ -268,7 +268,7 @@ public class DecorManager : MonoBehaviour {
     /// </summary>
     private IEnumerator placerBrique(Vector3 position)
     {
-        GameObject brique = (GameObject)Instantiate(goBrique, position, Quaternion.identity);
+        GameObject brique = Instantiate(goBrique, position, Quaternion.identity);
 
         //plusOne
         position = new Vector3(position.x, position.y, -0.5f);

@@ -322,7 +322,7 @@ public class Menu : MonoBehaviour
                 // in displayBestScore), so a weak roster does not fill the chart. A score of 50
                 // against a max of 100 gives 0.4 + 0.25 = 0.65, and the top score always reaches
                 // 1.05.
-                float anchorTarget = (float)score * 0.8f / (float)max;
+                float anchorTarget = score * 0.8f / max;
                 anchorTarget += 0.25f;
 
                 // Only a negative high score can land here; zero already maps to the 0.25 base

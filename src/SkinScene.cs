@@ -189,7 +189,7 @@ public class SkinScene : MonoBehaviour {
         /* On est pas en mode menu */
         if (goCharacterManager == null)
         {
-            textureCharacter = link.GetComponent<Link>().textureCharacter;
+            textureCharacter = link.textureCharacter;
             objectPersonnage.GetComponent<Renderer>().material.mainTexture = textureCharacter;
         }
         else
@@ -300,7 +300,7 @@ public class SkinScene : MonoBehaviour {
                 accessoireInstantiate = Instantiate(
                     goInstantiate,
                     new Vector3(-0.4613f, 0, -0.0308f),
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
 
                 accessoireInstantiate.transform.parent = objectTete.transform;
                 accessoireInstantiate.transform.localPosition = new Vector3(-0.4613063f, 0f, -0.03080782f);
@@ -322,7 +322,7 @@ public class SkinScene : MonoBehaviour {
                 accessoireInstantiate = Instantiate(
                    goInstantiate,
                    new Vector3(-0.4613f, 0, -0.0308f),
-                   Quaternion.identity) as GameObject;
+                   Quaternion.identity);
 
                 // Character 0 never gets its texture on the accessory. Reading .material gives
                 // each renderer its own material instance.

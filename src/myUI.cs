@@ -212,7 +212,7 @@ public class myUI : MonoBehaviour {
 			// The unlock entry appears at 100 gems unless no characters remain to unlock.
 			if(PlayerPrefs.GetInt("Diams") >= 100){
 				if(PlayerPrefs.GetInt("PlusDePersoADebloquer") != 1){
-					GameObject clone = Instantiate(panelDiams,Vector3.zero,Quaternion.identity) as GameObject;
+					GameObject clone = Instantiate(panelDiams,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
 					Button btNextPerso = clone.GetComponent<Button>();
 					btNextPerso.onClick.AddListener(()=>goToMenu(1));
@@ -225,7 +225,7 @@ public class myUI : MonoBehaviour {
 				// For example, 70 gems shows "30 gems to new character". The counter wraps from 13
 				// back to 0.
 				if(PlayerPrefs.GetInt("LastDisplayNotifDiamsToCharacter") < 2 ){
-					GameObject clone = Instantiate(panelSimple,Vector3.zero,Quaternion.identity) as GameObject;
+					GameObject clone = Instantiate(panelSimple,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
 					Text txtDiamsToNextCharacter = clone.transform.GetChild(0).GetComponent<Text>();
 					txtDiamsToNextCharacter.text = (100-PlayerPrefs.GetInt("Diams")) + " gems to new character" ; 
@@ -246,7 +246,7 @@ public class myUI : MonoBehaviour {
 			}
 			// Only "ok" starts with 'o'. The other results are a remaining time or "update".
 			if(timeString[0] == 'o'){
-				GameObject clone = Instantiate(panelNewPresent,Vector3.zero,Quaternion.identity) as GameObject;
+				GameObject clone = Instantiate(panelNewPresent,Vector3.zero,Quaternion.identity);
 				clone.transform.SetParent(contain,false);
 				Button btNextPerso = clone.GetComponent<Button>();
 				btNextPerso.onClick.AddListener(()=>getRewarded(0));
@@ -255,7 +255,7 @@ public class myUI : MonoBehaviour {
 			}
 			else if(!isDisplayNotifDiamsToUnseat){
 				if(PlayerPrefs.GetInt("LastDisplayNotifFreeGift") < 2 || PlayerPrefs.GetInt("Etape") < 4){
-					GameObject clone = Instantiate(panelWaitForPresent,Vector3.zero,Quaternion.identity) as GameObject;
+					GameObject clone = Instantiate(panelWaitForPresent,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
 					Text txtDiamsToNextCharacter = clone.transform.Find("Text").GetComponent<Text>();
 					txtDiamsToNextCharacter.text = "free gift in " + timeString  ; 
@@ -271,7 +271,7 @@ public class myUI : MonoBehaviour {
 			// An ad is offered once either countdown drops below zero.
 			if(PlayerPrefs.GetInt("NombrePartieFromLastAds") < 0 || PlayerPrefs.GetInt("NombreBlocFromLastAds") < 0){
 				if(indicePersonnage >= 0){
-					GameObject clone = Instantiate(panelWatchAds,Vector3.zero,Quaternion.identity) as GameObject;
+					GameObject clone = Instantiate(panelWatchAds,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
 					Button btNextPerso = clone.GetComponent<Button>();
 					btNextPerso.onClick.AddListener(()=>watchAds());
@@ -349,7 +349,7 @@ public class myUI : MonoBehaviour {
 	/// </summary>
 	public void getRewarded(int typeOfReward){
 		if(GameObject.Find("Panel Full New Pack Diams(Clone)") == null ){
-			GameObject clone = Instantiate(panelGetPresent,Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject clone = Instantiate(panelGetPresent,Vector3.zero,Quaternion.identity);
 			clone.transform.SetParent(GameObject.Find("Canvas").transform);
 			clone.transform.SetAsLastSibling();
 			animPanelNewPackDiams = clone.GetComponent<Animator>();
@@ -462,7 +462,7 @@ public class myUI : MonoBehaviour {
 
 	public void echecMassifAds(bool isSkipped){
 		
-		GameObject clone = Instantiate(panelSimple,Vector3.zero,Quaternion.identity) as GameObject;
+		GameObject clone = Instantiate(panelSimple,Vector3.zero,Quaternion.identity);
 		clone.transform.SetParent(GameObject.Find("Contains Panel Messages").transform,false);
 		Text text = clone.transform.GetChild(0).GetComponent<Text>();
 		text.text = isSkipped ? "Ads has been skipped :/ " : "Error fatal : fail to display video" ;
@@ -576,7 +576,7 @@ public class myUI : MonoBehaviour {
 
 	public void dispAdsFail(string message){
 		if(GameObject.Find("Panel Error Ads(Clone)") == null){
-			GameObject clone = Instantiate(panelAdsFail,Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject clone = Instantiate(panelAdsFail,Vector3.zero,Quaternion.identity);
 			clone.transform.SetParent(GameObject.Find("Canvas").transform);
 			clone.transform.localScale = Vector3.one;
 			RectTransform rectTransform = clone.GetComponent<RectTransform>();
