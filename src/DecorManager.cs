@@ -656,9 +656,9 @@ public class DecorManager : MonoBehaviour {
 
     public void changerColorBlock(bool oui)
     {
-        Renderer[] go = masterBrique.GetComponentsInChildren<Renderer>();
+        Renderer[] renderers = masterBrique.GetComponentsInChildren<Renderer>();
 
-        foreach (Renderer rend in go)
+        foreach (Renderer rend in renderers)
         {
             if (oui == true)
             {

@@ -171,29 +171,29 @@ public class Menu : MonoBehaviour
 
         if (PlayerPrefs.GetInt("indicePersonnageMax") > 3)
         {
-            int e = 0;
-            int cmptNombreDdebloq = 20;
+            int totalScore = 0;
+            int cmptNombreDebloq = 20;
             for (int i = 0; i < 20; i++)
             {
                 if (characterManager.personnage[i].isUnlock())
                 {
                     int score = characterManager.personnage[i].getHighScore();
-                    e += score;
+                    totalScore += score;
                 }
                 else
                 {
-                    cmptNombreDdebloq = i;
+                    cmptNombreDebloq = i;
                     break;
                 }
             }
 
             // Stops at the first locked character, so this averages only the leading run of
-            // unlocked ones: with 0..5 unlocked, cmptNombreDdebloq is 6. If all 20 are unlocked
+            // unlocked ones: with 0..5 unlocked, cmptNombreDebloq is 6. If all 20 are unlocked
             // the divisor stays 20. It is only reached when indicePersonnageMax is above 3, so
             // character 0 is expected unlocked and the divisor is at least 1.
-            int totalScoreFinal = e / cmptNombreDdebloq;
+            int averageScore = totalScore / cmptNombreDebloq;
 
-            GameObject.Find("Text Average Score").GetComponent<Text>().text = "Avg : " + totalScoreFinal;
+            GameObject.Find("Text Average Score").GetComponent<Text>().text = "Avg : " + averageScore;
         }
         else
         {
@@ -390,16 +390,16 @@ public class Menu : MonoBehaviour
     {
 
         int max = 25;
-        int indiceMax = 0;
+        int meilleurScore = 0;
         int localIndiceMax = 0;
         for (int i = 0; i < 20; i++)
         {
             if (characterManager.personnage[i].isUnlock())
             {
                 int score = characterManager.personnage[i].getHighScore();
-                if (score > indiceMax)
+                if (score > meilleurScore)
                 {
-                    indiceMax = score;
+                    meilleurScore = score;
                     localIndiceMax = i;
                 }
                 if (score > max)
@@ -409,7 +409,7 @@ public class Menu : MonoBehaviour
             }
         }
 
-        if (indiceMax > 30)
+        if (meilleurScore > 30)
         {
             indicePersonnageMeilleurScore = localIndiceMax;
         }

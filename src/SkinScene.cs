@@ -328,8 +328,8 @@ public class SkinScene : MonoBehaviour {
                 // each renderer its own material instance.
                 if (link.haveTextureCharacter && indiceCurrentPerso !=0)
                 {
-                    Renderer[] renderer = accessoireInstantiate.GetComponentsInChildren<Renderer>();
-                    foreach(Renderer rendereur in renderer)
+                    Renderer[] renderers = accessoireInstantiate.GetComponentsInChildren<Renderer>();
+                    foreach(Renderer rendereur in renderers)
                     {
                         rendereur.material.mainTexture = textureCharacter;
                     }

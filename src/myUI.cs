@@ -146,8 +146,8 @@ public class myUI : MonoBehaviour {
 	/// The suffix is appended after the number, so the text only parses back as an integer when
 	/// there is no tutorial suffix.
 	/// </summary>
-	public void displayScore(int diams){
-		txtScore.text = string.Empty + diams  + strScoreSuffix;
+	public void displayScore(int score){
+		txtScore.text = string.Empty + score  + strScoreSuffix;
 	}
 
 	public void displayButtonRecommancer(){
@@ -193,7 +193,7 @@ public class myUI : MonoBehaviour {
 	/// again after gems are awarded, so it must clear the old entries first.
 	/// </summary>
 	private void notification(){
-		bool isDisplayNotifDiamsToUnseat = false;
+		bool isDisplayNotifDiamsToCharacter = false;
 		int nombreNotif = 0;
 		contain.gameObject.SetActive(true);
 		// Destroy is deferred to the end of the frame, so childCount stays stable during this
@@ -229,7 +229,7 @@ public class myUI : MonoBehaviour {
 					clone.transform.SetParent(contain,false);
 					Text txtDiamsToNextCharacter = clone.transform.GetChild(0).GetComponent<Text>();
 					txtDiamsToNextCharacter.text = (100-PlayerPrefs.GetInt("Diams")) + " gems to new character" ; 
-					isDisplayNotifDiamsToUnseat = true;
+					isDisplayNotifDiamsToCharacter = true;
 					nombreNotif ++;
 				}
 				PlayerPrefs.SetInt("LastDisplayNotifDiamsToCharacter",PlayerPrefs.GetInt("LastDisplayNotifDiamsToCharacter") + 1);
@@ -248,17 +248,17 @@ public class myUI : MonoBehaviour {
 			if(timeString[0] == 'o'){
 				GameObject clone = Instantiate(panelNewPresent,Vector3.zero,Quaternion.identity);
 				clone.transform.SetParent(contain,false);
-				Button btNextPerso = clone.GetComponent<Button>();
-				btNextPerso.onClick.AddListener(()=>getRewarded(0));
+				Button btPresent = clone.GetComponent<Button>();
+				btPresent.onClick.AddListener(()=>getRewarded(0));
 				nombreNotif ++;
 				PlayerPrefs.SetInt("LastDisplayNotifFreeGift",0);
 			}
-			else if(!isDisplayNotifDiamsToUnseat){
+			else if(!isDisplayNotifDiamsToCharacter){
 				if(PlayerPrefs.GetInt("LastDisplayNotifFreeGift") < 2 || PlayerPrefs.GetInt("Etape") < 4){
 					GameObject clone = Instantiate(panelWaitForPresent,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
-					Text txtDiamsToNextCharacter = clone.transform.Find("Text").GetComponent<Text>();
-					txtDiamsToNextCharacter.text = "free gift in " + timeString  ; 
+					Text txtTimeForPresent = clone.transform.Find("Text").GetComponent<Text>();
+					txtTimeForPresent.text = "free gift in " + timeString  ; 
 					nombreNotif ++;
 				}
 				PlayerPrefs.SetInt("LastDisplayNotifFreeGift",PlayerPrefs.GetInt("LastDisplayNotifFreeGift") + 1);
@@ -273,8 +273,8 @@ public class myUI : MonoBehaviour {
 				if(indicePersonnage >= 0){
 					GameObject clone = Instantiate(panelWatchAds,Vector3.zero,Quaternion.identity);
 					clone.transform.SetParent(contain,false);
-					Button btNextPerso = clone.GetComponent<Button>();
-					btNextPerso.onClick.AddListener(()=>watchAds());
+					Button btWatchAds = clone.GetComponent<Button>();
+					btWatchAds.onClick.AddListener(()=>watchAds());
 					nombreNotif ++;
 				}
 			}

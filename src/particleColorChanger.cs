@@ -30,10 +30,10 @@ public class particleColorChanger : MonoBehaviour
             {
                 // The module is a struct, but assigning through this copy still writes to its
                 // particle system.
-                ParticleSystem.ColorOverLifetimeModule particleSystemModuleSingleton = colorChangeList[i].colored_ParticleSystem[j].colorOverLifetime;
+                ParticleSystem.ColorOverLifetimeModule colorOverLifetimeModule = colorChangeList[i].colored_ParticleSystem[j].colorOverLifetime;
 
                 // This is applied again every frame to every listed system.
-                particleSystemModuleSingleton.color = colorChangeList[i].customer_Gradient;
+                colorOverLifetimeModule.color = colorChangeList[i].customer_Gradient;
             }
            
 
