@@ -158,8 +158,7 @@ public class DecorManager : MonoBehaviour {
         Destroy(positionHaut.transform.GetChild(0).gameObject);
         Destroy(positionBas.transform.GetChild(0).gameObject);
 
-        GameObject go;
-        go = Instantiate(theLink.goUpBuilding, positionHaut.transform.position,positionHaut.transform.rotation);
+        GameObject go = Instantiate(theLink.goUpBuilding, positionHaut.transform.position,positionHaut.transform.rotation);
         go.transform.SetParent(positionHaut.transform);
         go.transform.localScale = Vector3.one;
 
@@ -185,8 +184,7 @@ public class DecorManager : MonoBehaviour {
     ///</summary>
     public void newBrique(bool debut = false)
     {
-        Vector2 pos;
-        pos = new Vector2();
+        Vector2 pos = new Vector2();
 
         bool notActive = false;
         int x = 0;
@@ -242,8 +240,7 @@ public class DecorManager : MonoBehaviour {
     }
     public void newBriqueTest(bool debut = false,int parX=0,int parY=0)
     {
-        Vector2 pos;
-        pos = new Vector2();
+        Vector2 pos = new Vector2();
 
         int x = parX;
         int y = parY;
@@ -388,9 +385,7 @@ public class DecorManager : MonoBehaviour {
             int x = (int)bloc[indice].x;
             int y = (int)bloc[indice].y;
 
-            int randomCount = 0;
-
-            randomCount = Random.Range(0, 4);
+            int randomCount = Random.Range(0, 4);
             switch (randomCount)
             {
                 case 0:

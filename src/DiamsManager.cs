@@ -83,13 +83,12 @@ public class DiamsManager : MonoBehaviour {
             }
         }
 
-        myUI theMyUIScript = GameObject.Find("myUI").GetComponent<myUI>();
-        theMyUIScript.displayButtonRecommancer();
+        theMyUI.displayButtonRecommancer();
 
         // Index -1 skips the score screen.
         if (PlayerPrefs.GetInt("indicePersonnage") != -1)
         {
-            theMyUIScript.displaySuperScore(PlayerPhysics.scoreNbBrique,record,noDiams);
+            theMyUI.displaySuperScore(PlayerPhysics.scoreNbBrique,record,noDiams);
         }
 
         // Lowers the first-steps counter by the score; once it drops to 0 or below, bonuses may

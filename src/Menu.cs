@@ -509,7 +509,7 @@ public class Menu : MonoBehaviour
         yield return new WaitForSeconds(1f);
         panelMore[0].SetBool(idDisplay, true);
 
-        string name = string.Empty + PlayerPrefs.GetString("name");
+        string name = PlayerPrefs.GetString("name");
 
         GameObject.Find("Text Name New Character").GetComponent<Text>().text = name;
 

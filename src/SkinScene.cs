@@ -160,13 +160,6 @@ public class SkinScene : MonoBehaviour {
         // default.
         indiceCurrentPerso = PlayerPrefs.GetInt("indicePersonnage");
         setPersonnage();
-		
-		try{
-        }
-		catch (Exception e){
-			Debug.Log("Echec du personnage : " + e.ToString());
-			
-		}
     }
 
     /// <summary>

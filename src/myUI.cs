@@ -488,8 +488,7 @@ public class myUI : MonoBehaviour {
 	}
 
 	public void share(){
-		 string text = string.Empty;
-		  text = PlayerPrefs.GetInt(PlayerPrefs.GetString("name") + "Score") + " sur Dangerous Bounce. Lourd !";
+		 string text = PlayerPrefs.GetInt(PlayerPrefs.GetString("name") + "Score") + " sur Dangerous Bounce. Lourd !";
 		 
 		// The text is URL-escaped so it survives inside the sms: URI.
 		string msg = string.Format("sms:?body={0}", WWW.EscapeURL(text));
