@@ -344,7 +344,7 @@ public class Menu : MonoBehaviour
                 }
                 else
                 {
-                    panelScoreCharacter.GetChild(0).transform.localScale = new Vector3(1f, 1f, 1f);
+                    panelScoreCharacter.GetChild(0).transform.localScale = Vector3.one;
                 }
 
             }
@@ -354,7 +354,7 @@ public class Menu : MonoBehaviour
                 panel[i] = panelScoreCharacter.GetComponent<RectTransform>();
                 panelScoreCharacter.GetChild(0).GetComponent<Image>().sprite = imgIconCharacterLock;
 
-                panelScoreCharacter.GetChild(0).transform.localScale = new Vector3(1f, 1f, 1f);
+                panelScoreCharacter.GetChild(0).transform.localScale = Vector3.one;
                 txtScore[i].text = string.Empty;
                 txtScore[i].resizeTextForBestFit = false;
             }
@@ -1218,7 +1218,7 @@ public class Menu : MonoBehaviour
         //On met tout blanc
         for (int i = 0; i < panelDots.childCount; i++)
         {
-            panelDots.GetChild(i).GetComponent<Image>().color = new Color(1, 1, 1);
+            panelDots.GetChild(i).GetComponent<Image>().color = Color.white;
         }
 
         //On modifie la couleur du bon dot
@@ -1239,7 +1239,7 @@ public class Menu : MonoBehaviour
         //On met tout blanc
         for (int i = 0; i < panelDots.childCount; i++)
         {
-            panelDots.GetChild(i).GetComponent<Image>().color = new Color(1, 1, 1);
+            panelDots.GetChild(i).GetComponent<Image>().color = Color.white;
         }
 
         //On modifie la couleur du bon dot

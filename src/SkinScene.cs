@@ -298,7 +298,7 @@ public class SkinScene : MonoBehaviour {
                 accessoireInstantiate.transform.parent = objectTete.transform;
                 accessoireInstantiate.transform.localPosition = new Vector3(-0.4613063f, 0f, -0.03080782f);
                 accessoireInstantiate.transform.localRotation = Quaternion.Euler(0, 270, 90);
-                accessoireInstantiate.transform.localScale = new Vector3(1, 1, 1);
+                accessoireInstantiate.transform.localScale = Vector3.one;
                 break;
             case "null":
                 if (goDestroyCasquette != null)
@@ -333,7 +333,7 @@ public class SkinScene : MonoBehaviour {
                 accessoireInstantiate.transform.parent = objectTete.transform;
                 accessoireInstantiate.transform.localPosition = new Vector3(-0.4613063f, 0f, -0.03080782f);
                 accessoireInstantiate.transform.localRotation = Quaternion.Euler(0, 270, 90);
-                accessoireInstantiate.transform.localScale = new Vector3(1, 1, 1);
+                accessoireInstantiate.transform.localScale = Vector3.one;
                 break;
         }
     }

@@ -579,8 +579,8 @@ public class myUI : MonoBehaviour {
 			clone.transform.SetParent(GameObject.Find("Canvas").transform);
 			clone.transform.localScale = Vector3.one;
 			RectTransform rectTransform = clone.GetComponent<RectTransform>();
-			rectTransform.offsetMin = new Vector2(0,0);
-			rectTransform.offsetMax = new Vector2(0,0);
+			rectTransform.offsetMin = Vector2.zero;
+			rectTransform.offsetMax = Vector2.zero;
 			clone.transform.SetAsLastSibling();
 			Text text = clone.transform.GetChild(0).GetChild(0).GetComponent<Text>();
 			text.text = message;
