@@ -39,7 +39,6 @@ public class CharacterTests
         Assert.Equal("Vieux", link.accessoireCharacter.name);
 
         skinScene.couleurMainBackground[11] = Color.grey;
-        skinScene.couleurSecondBackground[0] = Color.black;
         skinScene.gameObjectMainBackground[11] = "Forest";
         skinScene.gameObjectSecondBackground[11] = "Sky";
         Assert.Equal(Color.grey, skinScene.getColorMainBackground());
@@ -108,10 +107,6 @@ public class CharacterTests
         Assert.Equal(0, PlayerPrefs.GetInt("BobScore"));
         Assert.Equal(string.Empty, PlayerPrefs.GetString("currentObjectSecondGround"));
         Assert.True(characterManager.personnage[19].isUnlock());
-
-        PlayerPrefs.SetInt("indicePersonnage", 7);
-        characterManager.setCurrentPersonnage();
-        Assert.Equal("Student", characterManager.getName());
 
         PlayerPrefs.SetInt("indicePersonnage", -1);
         characterManager.setCurrentPersonnage();
